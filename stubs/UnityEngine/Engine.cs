@@ -21,7 +21,7 @@ namespace UnityEngine
 			Shader.vectors.Clear();
 			Shader.ints.Clear();
 			Input.Next(new string[0], new Touch[0]);
-			Input.Next(new string[0], new Touch[0]);
+			Input.Next(new string[0], new Touch[0]); // twice: nothing held now, nor in the frame before
 			Time.time = Time.deltaTime = 0;
 		}
 
@@ -39,12 +39,13 @@ namespace UnityEngine
 			}
 			behaviours.ForEach(b => Send(b, "Update"));
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
+			List<BoxCollider> triggers = All<BoxCollider>().FindAll(b => b.isTrigger);
 			foreach (CharacterController character in All<CharacterController>())
 			{
 				Vector3 p = character.transform.position;
 				float[] low = {p.x - character.radius, p.y - character.height / 2, p.z - character.radius};
 				float[] high = {p.x + character.radius, p.y + character.height / 2, p.z + character.radius};
-				foreach (BoxCollider box in All<BoxCollider>().Where(b => b.isTrigger))
+				foreach (BoxCollider box in triggers)
 				{
 					float[] boxLow = box.Corner(-1, 0), boxHigh = box.Corner(1, 0);
 					if (Enumerable.Range(0, 3).All(i => low[i] < boxHigh[i] && high[i] > boxLow[i]) && now.Add((character, box)) && !overlapping.Contains((character, box)))
