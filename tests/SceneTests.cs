@@ -142,11 +142,20 @@ public class PlayerTests
 		Assert.Equal(0, Walk(1, "touch 100 300 0 0 Ended").speed);
 		Assert.Contains(" | TERMINATED ANALOG | ", Engine.Labels[0]);
 		Assert.Equal(0, Walk(10, string.Empty).speed);
-		Assert.Equal(225, Walk(10, "touch 100 300 0 40 Began").heading, 2);
+		Assert.Equal(0, Walk(10, "touch 100 300 0 0 Began").speed);
+		Assert.Equal(225, Walk(10, "touch 100 300 0 40 Moved").heading, 2);
+		Assert.Equal(135, Walk(10, "touch 100 300 -40 0 Moved").heading, 2);
 		scene.Play(1, "touch 100 300 0 0 Ended");
 		Assert.Equal(0, Walk(1, "touch 600 300 40 0 Began").speed);
 		Assert.Contains(" | NEW CAM | ", Engine.Labels[0]);
 		Assert.Equal(0, Walk(10, "touch 600 300 40 0 Moved").speed);
+		// Two fingers, the camera's first: when it lifts, the stick's finger moves up the list and still steers.
+		Touch camera = new Touch {position = new Vector2(600, 300), phase = TouchPhase.Ended}, stick = new Touch {position = new Vector2(100, 300), deltaPosition = new Vector2(0, 40), fingerId = 1};
+		Engine.Frame(1 / 60f, new string[0], camera, stick);
+		stick.deltaPosition = new Vector2(-40, 0);
+		Vector3 from = Position();
+		Engine.Frame(1 / 60f, new string[0], stick);
+		Assert.Equal(135, Mathf.Repeat(MathF.Atan2(Position().x - from.x, Position().z - from.z) * 180 / Mathf.PI, 360), 2);
 	}
 
 	[Fact]

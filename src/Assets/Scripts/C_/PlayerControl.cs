@@ -243,7 +243,7 @@ public class PlayerControl : MonoBehaviour {
 					if(t.position.x <= Screen.width/2)
 					{ //sets the analogTouch to itself
 						debugtext += " | NEW ANALOG | ";
-						analogTouch = i;
+						analogTouch = t.fingerId;
 						analogOrigin = Vector2.zero;
 					}
 				}
@@ -253,12 +253,12 @@ public class PlayerControl : MonoBehaviour {
 					if (t.position.x > Screen.width/2) //The touch occurred on the right half of the screen
 					{ //sets the cameraTouch to itself
 						debugtext += " | NEW CAM | ";
-						camTouch = i; 
+						camTouch = t.fingerId; 
 						camOrigin = t.position;			
 					}
 				}
 				
-				if(i == analogTouch) //if the touch is limited to the touch for the analog control
+				if(t.fingerId == analogTouch) //if the touch is limited to the touch for the analog control
 				{
 					//(if the analog movement is sufficiently large enough)
 					if(t.deltaPosition.magnitude > 16) //If there's actually any change within this touch
@@ -276,7 +276,8 @@ public class PlayerControl : MonoBehaviour {
 					
 					debugtext += (" | ADIST: " + analogOrigin.magnitude + " | AANGLE: " + angle + " | AX: " + analogOrigin.x + " | AY: " + analogOrigin.y);
 					
-					if((angle >= (Mathf.PI*2)-(D*3)) && (angle < (Mathf.PI*2)) || (angle >= 0) && (angle < D*3))
+					LEFT = RIGHT = UP = DOWN = false;
+					if(dist > 0 && ((angle >= (Mathf.PI*2)-(D*3)) && (angle < (Mathf.PI*2)) || (angle >= 0) && (angle < D*3)))
 					{RIGHT=true;}
 					if(angle >= D && angle < D*7)
 					{UP=true;}
@@ -285,7 +286,7 @@ public class PlayerControl : MonoBehaviour {
 					if(angle >= D*9 && angle < D*15)
 					{DOWN=true;}
 				}
-				if(camTouch == i)
+				if(camTouch == t.fingerId)
 				{
 					if(t.phase == TouchPhase.Ended) //When this touch is finished
 					{
