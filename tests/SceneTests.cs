@@ -84,6 +84,11 @@ public class PlayerTests
 	{
 		Vector3 from = Position();
 		scene.Play(frames, held);
+		return Since(from, frames);
+	}
+
+	(float speed, float heading) Since(Vector3 from, int frames)
+	{
 		float dx = Position().x - from.x, dz = Position().z - from.z;
 		return (MathF.Sqrt(dx * dx + dz * dz) * 60 / frames, Mathf.Repeat(MathF.Atan2(dx, dz) * 180 / Mathf.PI, 360));
 	}
@@ -155,7 +160,7 @@ public class PlayerTests
 		stick.deltaPosition = new Vector2(-40, 0);
 		Vector3 from = Position();
 		Engine.Frame(1 / 60f, new string[0], stick);
-		Assert.Equal(135, Mathf.Repeat(MathF.Atan2(Position().x - from.x, Position().z - from.z) * 180 / Mathf.PI, 360), 2);
+		Assert.Equal(135, Since(from, 1).heading, 2);
 	}
 
 	[Fact]
