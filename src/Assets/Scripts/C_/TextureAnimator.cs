@@ -71,14 +71,14 @@ public class TextureAnimator : MonoBehaviour {
 			int index = (int)(Mathf.Floor(Time.time * fps[i]));
 			index %= frames[i];
 			
-			Vector2 switchbehind = new Vector2(1.0f/columns[i], 1.0f/rows[i]);
+			Vector2 frameSize = new Vector2(1.0f/columns[i], 1.0f/rows[i]);
 			
 			int column = index % columns[i];
 			int row = (int)(Mathf.Floor((float)index / (float)columns[i]));
-			Vector2 xfset = new Vector2(column * switchbehind.x, Mathf.Repeat(1.0f-switchbehind.y-(row*switchbehind.y),1));
+			Vector2 frameOffset = new Vector2(column * frameSize.x, Mathf.Repeat(1.0f-frameSize.y-(row*frameSize.y),1));
 			
-			textureList[i].SetTextureOffset("_MainTex", xfset);
-			textureList[i].SetTextureScale("_MainTex", switchbehind);
+			textureList[i].SetTextureOffset("_MainTex", frameOffset);
+			textureList[i].SetTextureScale("_MainTex", frameSize);
 		}	
 	}
 }
