@@ -320,6 +320,6 @@ public class PlayerControl : MonoBehaviour {
 	}
 	void OnGUI()
 	{
-		GUI.Label(new Rect((float)0,(float)0,(float)Screen.width, (float)Screen.height), debugtext);
+		GUI.Label(new Rect(0,0,Screen.width, Screen.height), debugtext);
 	}
 }

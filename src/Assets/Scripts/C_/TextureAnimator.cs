@@ -74,7 +74,7 @@ public class TextureAnimator : MonoBehaviour {
 			Vector2 frameSize = new Vector2(1.0f/columns[i], 1.0f/rows[i]);
 			
 			int column = index % columns[i];
-			int row = (int)(Mathf.Floor((float)index / (float)columns[i]));
+			int row = (int)(Mathf.Floor((float)index / columns[i]));
 			Vector2 frameOffset = new Vector2(column * frameSize.x, Mathf.Repeat(1.0f-frameSize.y-(row*frameSize.y),1));
 			
 			textureList[i].SetTextureOffset("_MainTex", frameOffset);
