@@ -10,7 +10,7 @@ public class SideTextureRotationTest : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{
-		Vector2 xdir = new Vector2(-(this.transform.eulerAngles.y/180), 0);
-		GetComponent<Renderer>().material.SetTextureOffset("_MainTex", xdir);
+		Vector2 offset = new Vector2(-(this.transform.eulerAngles.y/180), 0);
+		GetComponent<Renderer>().material.SetTextureOffset("_MainTex", offset);
 	}
 }
