@@ -1,4 +1,4 @@
-// Each job of the scripts, played in the demo scene through Engine.Frame; the stand-in is static, so the tests run one at a time.
+// What each script does, played in the demo scene through Engine.Frame; the stand-in is static, so the tests run one at a time.
 using System;
 using UnityEngine;
 using Xunit;
